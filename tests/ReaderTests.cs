@@ -49,10 +49,24 @@ namespace ProteinPilotGroup2XmlReader.Tests
             return file;
         }
 
+        private static readonly FileInfo Group2XmlExe = new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Group2Xml.exe"));
+
         private static List<PeptideSearchHit> Read(FileInfo file, CancellationToken cancellation = default(CancellationToken))
         {
             using (var reader = new ProteinPilotReader(file, null))
                 return reader.Read(cancellation).ToList();
+        }
+
+        private static string Describe(PeptideSearchHit h)
+        {
+            return string.Join(" ", h.Protein.Accession, h.Protein.Description, h.Protein.MonoisotopicNominalMass, h.Peptide.Sequence.Sequence,
+                               string.Join(";", h.Peptide.Sequence.Modifications.Select(m => m.Description + "@" + m.Position)),
+                               h.Score, h.RunName, h.Elution, h.Mass.Mz, h.Mass.Charge);
+        }
+
+        private static string[] ConverterOutputs()
+        {
+            return Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp");
         }
 
         [Fact]
@@ -81,6 +95,33 @@ namespace ProteinPilotGroup2XmlReader.Tests
         public void ACancelledReadGivesNoHits()
         {
             Assert.Empty(Read(WriteFile("results.xml", GroupXml), new CancellationToken(true)));
+        }
+
+        [Fact]
+        public void AGroupFileIsConvertedReadAndItsConvertedFileDeleted()
+        {
+            var before = ConverterOutputs();
+            List<string> hits;
+            using (var reader = new ProteinPilotReader(WriteFile("results.group", GroupXml), Group2XmlExe))
+            {
+                hits = reader.Read(CancellationToken.None).Select(Describe).ToList();
+                Assert.NotEmpty(ConverterOutputs().Except(before));
+            }
+
+            Assert.Equal(Read(WriteFile("results.xml", GroupXml)).Select(Describe), hits);
+            Assert.Empty(ConverterOutputs().Except(before));
+        }
+
+        [Fact]
+        public void AFailedConversionGivesTheConvertersErrorAndLeavesNoFile()
+        {
+            var before = ConverterOutputs();
+            using (var reader = new ProteinPilotReader(WriteFile("bad.group", "not XML"), Group2XmlExe))
+            {
+                var e = Assert.Throws<InvalidOperationException>(() => reader.Read(CancellationToken.None));
+                Assert.Contains("bad.group is not group XML", e.Message);
+            }
+            Assert.Empty(ConverterOutputs().Except(before));
         }
 
         [Theory]
