@@ -51,14 +51,16 @@ namespace ProteinPilotGroup2XmlReader
             xmlReader = XmlReader.Create(stream);
             xmlReader.MoveToContent();
 
+            bool consumed;
             do
             {
-                if (xmlReader.NodeType == XmlNodeType.Element)
+                consumed = xmlReader.NodeType == XmlNodeType.Element;
+                if (consumed)
                     switch (xmlReader.Name)
                     {
                         case Group2XmlFormat.SearchElement:
                             // XNode.ReadFrom consumes the whole element and leaves the reader on
-                            // the following node, which the loop then steps past with Read.
+                            // the following node, which the loop then handles without a Read.
                             ParseSearchElement((XElement)XNode.ReadFrom(xmlReader));
                             break;
                         case Group2XmlFormat.SpectrumElement:
@@ -67,11 +69,14 @@ namespace ProteinPilotGroup2XmlReader
                         case Group2XmlFormat.ProteinElement:
                             ParseProteinElement((XElement)XNode.ReadFrom(xmlReader));
                             break;
+                        default:
+                            consumed = false;
+                            break;
                     }
                 // Called on every node, but the event fires only when the rounded percentage
                 // rises.
                 UpdateProgress();
-            } while (!cancellationState.IsCancellationRequested && xmlReader.Read());
+            } while (!cancellationState.IsCancellationRequested && (consumed || xmlReader.Read()));
 
             var hits = new List<PeptideSearchHit>();
 

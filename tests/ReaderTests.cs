@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using MsmsImportExport;
 using ProteinPilotGroup2XmlReader;
 using Xunit;
@@ -95,6 +96,15 @@ namespace ProteinPilotGroup2XmlReader.Tests
         public void ACancelledReadGivesNoHits()
         {
             Assert.Empty(Read(WriteFile("results.xml", GroupXml), new CancellationToken(true)));
+        }
+
+        [Fact]
+        public void XmlWithoutWhiteSpaceBetweenElementsGivesTheSameHits()
+        {
+            var compact = XDocument.Parse(GroupXml).ToString(SaveOptions.DisableFormatting);
+
+            Assert.Equal(Read(WriteFile("indented.xml", GroupXml)).Select(Describe),
+                         Read(WriteFile("compact.xml", compact)).Select(Describe));
         }
 
         [Fact]
