@@ -8,7 +8,7 @@ namespace ProteinPilotGroup2XmlReader
 {
     public class RunGroup2Xml
     {
-        private static Process runningProcess;
+        private Process runningProcess;
 
         public static bool IsADotGroupFile(string fileName)
         {
@@ -23,7 +23,7 @@ namespace ProteinPilotGroup2XmlReader
         {
             // Cancelling kills the converter, after which whatever output exists is still
             // returned.
-            cancellation.Register(CancelProcess);
+            var registration = cancellation.Register(CancelProcess);
             var output = Path.GetTempFileName();
             var processInfo = new ProcessStartInfo
             {
@@ -39,6 +39,10 @@ namespace ProteinPilotGroup2XmlReader
             {
                 runningProcess = new Process { StartInfo = processInfo };
                 runningProcess.Start();
+                // Both pipes are drained while the converter runs, so that it never waits on a
+                // full one.
+                runningProcess.BeginOutputReadLine();
+                var error = runningProcess.StandardError.ReadToEndAsync();
                 runningProcess.WaitForExit();
                 var tempfile = new FileInfo(output);
                 // A killed process also exits nonzero, so the exit code is only treated as a
@@ -47,11 +51,21 @@ namespace ProteinPilotGroup2XmlReader
                 {
                     if (tempfile.Exists) tempfile.Delete();
                     throw new InvalidOperationException(group2XmlExe.Name + " failed to run: " + Environment.NewLine + Environment.NewLine +
-                                                        runningProcess.StandardError.ReadToEnd());
+                                                        error.Result);
                 }
                 return tempfile;
             }
-            finally { runningProcess = null; }
+            catch
+            {
+                File.Delete(output);
+                throw;
+            }
+            finally
+            {
+                registration.Dispose();
+                runningProcess.Dispose();
+                runningProcess = null;
+            }
         }
 
         private void CancelProcess()

@@ -134,6 +134,18 @@ namespace ProteinPilotGroup2XmlReader.Tests
             Assert.Empty(ConverterOutputs().Except(before));
         }
 
+        [Fact]
+        public void AGroupFileWhoseConverterPrintsMoreThanAPipeHoldsIsStillConverted()
+        {
+            var spectra = Enumerable.Range(1, 5000).Select(i => "<SPECTRUM xml:id='1.1." + i + ".1' elution='1' precursormass='1' />");
+            using (var cancellation = new CancellationTokenSource(TimeSpan.FromSeconds(30)))
+            using (var reader = new ProteinPilotReader(WriteFile("large.group", "<GROUP>" + string.Concat(spectra) + "</GROUP>"), Group2XmlExe))
+            {
+                Assert.Empty(reader.Read(cancellation.Token));
+                Assert.False(cancellation.IsCancellationRequested);
+            }
+        }
+
         [Theory]
         [InlineData("<GROUP><SEARCH><PARAMETERS><PEAKLIST originalfilename='a.wiff' /></PARAMETERS></SEARCH></GROUP>")]
         [InlineData("<GROUP><SPECTRUM xml:id='1.1.1.1' elution='-1' precursormass='1' /></GROUP>")]

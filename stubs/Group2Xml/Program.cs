@@ -1,5 +1,6 @@
 // Stands in for the outside converter program that turns a .group file into group XML. The real
-// .group format can't be read here, so it takes group XML saved under a .group name.
+// .group format can't be read here, so it takes group XML saved under a .group name, and reports
+// its progress with a line for each spectrum on standard output.
 using System;
 using System.IO;
 using System.Xml;
@@ -16,15 +17,18 @@ namespace Group2Xml
                 Console.Error.WriteLine("Usage: Group2Xml.exe XML \"<group file>\" \"<output file>\"");
                 return 2;
             }
+            XDocument document;
             try
             {
-                XDocument.Load(args[1]);
+                document = XDocument.Load(args[1]);
             }
             catch (XmlException e)
             {
                 Console.Error.WriteLine("{0} is not group XML: {1}", args[1], e.Message);
                 return 1;
             }
+            foreach (var spectrum in document.Root.Elements("SPECTRUM"))
+                Console.WriteLine("Converted spectrum {0}", (string)spectrum.Attribute(XNamespace.Xml + "id"));
             File.Copy(args[1], args[2], true);
             return 0;
         }
