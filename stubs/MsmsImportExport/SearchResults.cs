@@ -55,13 +55,9 @@ namespace MsmsImportExport
     {
         public PeptideInformation(char previousResidue, char nextResidue, PeptideSequence sequence)
         {
-            PreviousResidue = previousResidue;
-            NextResidue = nextResidue;
             Sequence = sequence;
         }
 
-        public char PreviousResidue { get; }
-        public char NextResidue { get; }
         public PeptideSequence Sequence { get; }
     }
 
