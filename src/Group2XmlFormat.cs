@@ -40,7 +40,7 @@ namespace ProteinPilotGroup2XmlReader
         {
             // Matches any attribute whose text begins with xml:id, so the id is found without
             // building the XML namespace name; the first such attribute wins.
-            var idAttribute = element.Attributes().ToList().FirstOrDefault(a => a.ToString().StartsWith("xml:id"));
+            var idAttribute = element.Attributes().FirstOrDefault(a => a.ToString().StartsWith("xml:id"));
             // Every SEARCH, SPECTRUM, MATCH and PROTEIN element is looked up by this id, so a
             // missing one is an error rather than a null key.
             if (idAttribute == null)
