@@ -126,9 +126,9 @@ namespace ProteinPilotGroup2XmlReader
                 var sampleNumbers = entry.Value;
                 // Sample set {1} gives false; {2} or {1, 3} give true; an empty set gives false.
                 var isMultiSampleWiff = sampleNumbers.Count > 1 || (sampleNumbers.Count == 1 && sampleNumbers.Single() > 1);
-                var searchForms = searches.Values.Where(s => s.WiffFileName == wiffFileName);
-                foreach (var searchForm in searchForms)
-                    searchForm.IsMultiSampleWiff = isMultiSampleWiff;
+                var searchesOfWiffFile = searches.Values.Where(s => s.WiffFileName == wiffFileName);
+                foreach (var search in searchesOfWiffFile)
+                    search.IsMultiSampleWiff = isMultiSampleWiff;
             }
         }
 
