@@ -17,7 +17,7 @@ namespace ProteinPilotGroup2XmlReader
         internal static readonly XName ParametersElement = "PARAMETERS";
         internal static readonly XName PeakListElement = "PEAKLIST";
 
-        // Attribute names
+        // Attribute and child element names
         internal static readonly XName OriginalFilenameAttribute = "originalfilename";
         internal static readonly XName SpectrumElutionTimeAttribute = "elution";
         internal static readonly XName SpectrumPrecursorMassAttribute = "precursormass";
